@@ -13,7 +13,7 @@ public class EndTests : Game
 	{
 		Continue(3, 20);
 		float x = WaitFor("Bomb(Clone)");
-		return Play("swipe 400 379 " + (400 + 48 * x) + " 379\nwait 2");
+		return Play(Swipe(x) + "\nwait 2");
 	}
 
 	[Fact]

@@ -34,10 +34,16 @@ public abstract class Game
 		return Play("show");
 	}
 
-	// A swipe from the waiting ball that sends it to x at the bottles, and the time it takes to leave the field.
+	// A swipe from the waiting ball that sends it to x at the bottles.
+	protected static string Swipe(float x)
+	{
+		return "swipe 400 379 " + (400 + 48 * x) + " 379";
+	}
+
+	// A throw at x, and the time the ball takes to leave the field.
 	protected static string Throw(float x)
 	{
-		return "swipe 400 379 " + (400 + 48 * x) + " 379\nwait 1.5";
+		return Swipe(x) + "\nwait 1.5";
 	}
 
 	protected static string Row = Throw(-3.75f) + "\n" + Throw(-2.25f) + "\n" + Throw(-0.75f) + "\n" + Throw(0.75f) + "\n" + Throw(2.25f) + "\n" + Throw(3.75f);

@@ -121,7 +121,7 @@ public class MainTests : Game
 		float shield = WaitFor("Shield(Clone)");
 		for (float x = -3.75f; x < 4; x += 1.5f) {
 			if (x != shield) {
-				Play("swipe 400 379 " + (400 + 48 * x) + " 379");
+				Play(Swipe(x));
 			}
 		}
 		Play("wait 1.2");
@@ -133,7 +133,7 @@ public class MainTests : Game
 	{
 		Continue(3, 10);
 		float x = WaitFor("Bomb(Clone)");
-		Assert.Contains("sound explosion", Play("swipe 400 379 " + (400 + 48 * x) + " 379\nwait 1"));
+		Assert.Contains("sound explosion", Play(Swipe(x) + "\nwait 1"));
 		string screen = Show();
 		Assert.Contains("Explosion(Clone)", screen);
 		Assert.DoesNotContain("Player(Clone) (" + x, screen);
