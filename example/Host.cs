@@ -45,8 +45,11 @@ public static class Host
 			Engine.Frame();
 			break;
 		case "pause":
-			foreach (GameObject o in Engine.objects.ToArray()) {
-				o.SendMessage("OnApplicationPause", true);
+			Pause(true);
+			// With S, the game comes back S seconds later; no frame runs while it is away.
+			if (words.Length > 1) {
+				Time.realtimeSinceStartup += n[1];
+				Pause(false);
 			}
 			break;
 		case "wait":
@@ -58,7 +61,7 @@ public static class Host
 			Show();
 			break;
 		default:
-			Console.WriteLine("commands: click X Y | swipe X1 Y1 X2 Y2 | key escape | pause | wait S | show");
+			Console.WriteLine("commands: click X Y | swipe X1 Y1 X2 Y2 | key escape | pause [S] | wait S | show");
 			break;
 		}
 	}
@@ -71,6 +74,13 @@ public static class Host
 		Input.mousePosition = new Vector3(x2, Screen.height - y2, 0);
 		Input.mouseUp = true;
 		Engine.Frame();
+	}
+
+	static void Pause(bool away)
+	{
+		foreach (GameObject o in Engine.objects.ToArray()) {
+			o.SendMessage("OnApplicationPause", away);
+		}
 	}
 
 	static void Show()

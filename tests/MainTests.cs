@@ -88,7 +88,9 @@ public class MainTests : Game
 		Assert.Contains("button 321,200 159x53 resume", screen);
 		Play("click 400 226\nwait 1");
 		Assert.Contains("label Time : 56", Show());
-		Play("pause\nwait 10");
+		Play("pause 10\nwait 10");
+		Assert.Contains("label Time : 56", Show());
+		Play("click 400 226\nwait 0.1");
 		Assert.Contains("label Time : 56", Show());
 	}
 

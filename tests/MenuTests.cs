@@ -6,6 +6,7 @@ public class MenuTests : Game
 	[Fact]
 	public void StartButtonOpensANewGame()
 	{
+		PlayerPrefs.SetInt("isBonus", 1); // left by a stage result that the game was closed on
 		Assert.Contains("sound button", Play("click 300 150\nwait 0.1"));
 		string screen = Show();
 		Assert.Contains("scene Main", screen);
@@ -28,9 +29,10 @@ public class MenuTests : Game
 	{
 		PlayerPrefs.SetInt("Level", 3);
 		PlayerPrefs.SetInt("LevelEndScore", 30);
+		PlayerPrefs.SetInt("isShield", 1);
 		Host.Start();
 		Assert.Contains("button 222,201 187x53 empty\n  button 222,258 187x53 empty", Show());
-		Play("click 300 270\nwait 0.1");
+		Assert.DoesNotContain("Shield : ", Play("click 300 270\nwait 0.1"));
 		Assert.Contains("label Target : 50\n  label Score : 0\n  label Level : 1", Show());
 	}
 

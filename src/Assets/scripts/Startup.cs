@@ -101,7 +101,7 @@ public class Startup : MonoBehaviour
 				GameObject.Find("AudioPlayer").GetComponent<audioPlayer>().playSound("button");
 			}
 
-			if (GUI.Button(new Rect(Screen.width / 3.6f, Screen.width / 3.1f, buttonWidth, buttonHeight), "", emptyStyle)) {
+			if (GUI.Button(new Rect(Screen.width / 3.6f, Screen.height / 1.86f, buttonWidth, buttonHeight), "", emptyStyle)) {
 				PlayerPrefs.SetInt("Score", 0);
 				PlayerPrefs.SetInt("Level", 1);
 
@@ -111,9 +111,9 @@ public class Startup : MonoBehaviour
 
 				PlayerPrefs.SetInt("TimeLimit", 60);
 
-				PlayerPrefs.GetInt("isBomb", 0);
-				PlayerPrefs.GetInt("isShield", 0);
-				PlayerPrefs.GetInt("isBonus", 0);
+				PlayerPrefs.SetInt("isBomb", 0);
+				PlayerPrefs.SetInt("isShield", 0);
+				PlayerPrefs.SetInt("isBonus", 0);
 
 				Application.LoadLevel("Main");
 				GameObject.Find("AudioPlayer").GetComponent<audioPlayer>().playSound("button");
@@ -131,9 +131,9 @@ public class Startup : MonoBehaviour
 
 				PlayerPrefs.SetInt("TimeLimit", 60);
 
-				PlayerPrefs.GetInt("isBomb", 0);
-				PlayerPrefs.GetInt("isShield", 0);
-				PlayerPrefs.GetInt("isBonus", 0);
+				PlayerPrefs.SetInt("isBomb", 0);
+				PlayerPrefs.SetInt("isShield", 0);
+				PlayerPrefs.SetInt("isBonus", 0);
 
 				Application.LoadLevel("Main");
 				GameObject.Find("AudioPlayer").GetComponent<audioPlayer>().playSound("button");

@@ -161,9 +161,10 @@ public class b : MonoBehaviour
 		Application.LoadLevel("BombHit");
 	}
 
-	public void OnApplicationPause()
+	public void OnApplicationPause(bool pauseStatus)
 	{
-		pauseGame();
+		if (pauseStatus)
+			pauseGame();
 	}
 
 	public IEnumerator timeUP()
