@@ -92,6 +92,8 @@ public class MainTests : Game
 		Assert.Contains("label Time : 56", Show());
 		Play("click 400 226\nwait 0.1");
 		Assert.Contains("label Time : 56", Show());
+		Play("key escape\nwait 5\npause 10\nkey escape\nclick 400 226\nwait 0.1");
+		Assert.Contains("label Time : 56", Show());
 	}
 
 	[Fact]

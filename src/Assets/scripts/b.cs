@@ -180,6 +180,9 @@ public class b : MonoBehaviour
 
 	public void pauseGame()
 	{
+		if (ispause)
+			return;
+
 		PlayerPrefs.SetFloat("pausetime", Time.realtimeSinceStartup);
 		pauseTime = Time.realtimeSinceStartup;
 
