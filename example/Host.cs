@@ -146,7 +146,7 @@ public static class Host
 	static void MainScene(GameObject camera)
 	{
 		camera.AddComponent<AudioSource>();
-		b game = camera.AddComponent<b>();
+		GameController game = camera.AddComponent<GameController>();
 		game.Bottels = new[] { Tex("bottle0"), Tex("bottle1"), Tex("bottle2") };
 		game.BrokenBottels = new[] { Tex("broken0"), Tex("broken1"), Tex("broken2") };
 		game.BrokenBottelsAnimation = new[] { new Material { mainTexture = Tex("break0") }, new Material { mainTexture = Tex("break1") }, new Material { mainTexture = Tex("break2") } };

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public class b : MonoBehaviour
+public class GameController : MonoBehaviour
 {
 	public Texture2D[] Bottels;
 	public Texture2D[] BrokenBottels;
