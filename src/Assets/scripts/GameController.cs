@@ -8,7 +8,7 @@ public class GameController : MonoBehaviour
 	public Material[] BrokenBottelsAnimation;
 	public GameObject BrokeAnimation;
 	public GameObject Player;
-	private int[] BootlePattern;
+	private int[] BottlePattern;
 
 	public bool[] BootleHits;
 
@@ -67,12 +67,12 @@ public class GameController : MonoBehaviour
 	public GUIStyle quitStyle;
 
 	public AudioClip starSound;
-	public object scr;
+	public string scoreLabel;
 
-	public object tm;
+	public string timeLabel;
 
-	public object tr;
-	public object lv;
+	public string targetLabel;
+	public string levelLabel;
 
 	public void Start()
 	{
@@ -84,14 +84,14 @@ public class GameController : MonoBehaviour
 		}
 
 		IncrementScore = 1;
-		BootlePattern = new int[maxBottle];
+		BottlePattern = new int[maxBottle];
 		BootleHits = new bool[maxBottle];
 
 		for (int i = 0; i < maxBottle; i++) {
-			BootlePattern[i] = Random.Range(0, Bottels.Length);
+			BottlePattern[i] = Random.Range(0, Bottels.Length);
 			BootleHits[i] = false;
 
-			BottlePlane[i].renderer.material.mainTexture = Bottels[BootlePattern[i]];
+			BottlePlane[i].renderer.material.mainTexture = Bottels[BottlePattern[i]];
 
 			BottlePlane[i].GetComponent<BottleColider>().isBroken = false;
 		}
@@ -100,7 +100,7 @@ public class GameController : MonoBehaviour
 
 		PlayerPrefs.SetInt("IncrementScore", 1);
 
-		tr = "Target : " + PlayerPrefs.GetInt("Target", 0).ToString();
+		targetLabel = "Target : " + PlayerPrefs.GetInt("Target", 0).ToString();
 
 		if (PlayerPrefs.GetInt("isShield", 0) == 0) {
 			isShield = false;
@@ -129,7 +129,7 @@ public class GameController : MonoBehaviour
 			timelimit = 60;
 			timeLeft = timelimit;
 		} else {
-			tr = "Bonus Stage";
+			targetLabel = "Bonus Stage";
 			timelimit = 30;
 			timeLeft = timelimit;
 			isBonus = true;
@@ -142,11 +142,11 @@ public class GameController : MonoBehaviour
 		buttonHeight = Screen.height / 12;
 		buttonWidth = (int)(buttonHeight * 3.54f);
 
-		lv = ("Level : " + PlayerPrefs.GetInt("Level", 1).ToString());
+		levelLabel = "Level : " + PlayerPrefs.GetInt("Level", 1).ToString();
 
 		Time.timeScale = 1;
 
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 
 	public void saveGameState()
@@ -201,7 +201,7 @@ public class GameController : MonoBehaviour
 
 	public void OnGUI()
 	{
-		scr = "Score : " + PlayerPrefs.GetInt("Score", 0).ToString();
+		scoreLabel = "Score : " + PlayerPrefs.GetInt("Score", 0).ToString();
 
 		if (gameStart && !ispause) {
 			timeLeft = (int)(endTime - Time.realtimeSinceStartup);
@@ -211,13 +211,13 @@ public class GameController : MonoBehaviour
 			istimeup = true;
 			StartCoroutine(timeUP());
 		} else {
-			tm = (timeLeft <= 0) ? "Time : " + (0) : "Time : " + (timeLeft);
+			timeLabel = (timeLeft <= 0) ? "Time : 0" : "Time : " + timeLeft;
 		}
 
-		GUI.Label(new Rect(10, Screen.height - 80, 200, 40), tm.ToString(), timeTxt);
-		GUI.Label(new Rect(Screen.width / 2 - 100, 100, 200, 40), tr.ToString(), targetTxt);
-		GUI.Label(new Rect(Screen.width - 200, Screen.height - 80, 200, 40), scr.ToString(), scoreTxt);
-		GUI.Label(new Rect(Screen.width - 200, Screen.height - 40, 200, 40), lv.ToString(), levelTxt);
+		GUI.Label(new Rect(10, Screen.height - 80, 200, 40), timeLabel, timeTxt);
+		GUI.Label(new Rect(Screen.width / 2 - 100, 100, 200, 40), targetLabel, targetTxt);
+		GUI.Label(new Rect(Screen.width - 200, Screen.height - 80, 200, 40), scoreLabel, scoreTxt);
+		GUI.Label(new Rect(Screen.width - 200, Screen.height - 40, 200, 40), levelLabel, levelTxt);
 
 		if (ispause) {
 			if (GUI.Button(new Rect(Screen.width / 2 - Screen.height / 9 * 3 / 2, Screen.height / 2 - 40, Screen.height / 9 * 3, Screen.height / 9), "", resumeStyle)) {
@@ -253,16 +253,16 @@ public class GameController : MonoBehaviour
 
 	public void CreateShield()
 	{
-		int randomBottel = Random.Range(0, maxBottle);
-		Vector3 vec = BottlePlane[randomBottel].transform.position;
+		int randomBottle = Random.Range(0, maxBottle);
+		Vector3 vec = BottlePlane[randomBottle].transform.position;
 
 		Instantiate(shield, vec, Quaternion.Euler(0, 180, 180));
 	}
 
 	public void CreateBomb()
 	{
-		int randomBottel = Random.Range(0, maxBottle);
-		Vector3 vec = BottlePlane[randomBottel].transform.position;
+		int randomBottle = Random.Range(0, maxBottle);
+		Vector3 vec = BottlePlane[randomBottle].transform.position;
 		vec.y = vec.y - 1;
 		vec.z = vec.z - 0.5f;
 
@@ -272,9 +272,9 @@ public class GameController : MonoBehaviour
 	public IEnumerator GotHit(int pos)
 	{
 		BootleHits[pos] = true;
-		BottlePlane[pos].renderer.material.mainTexture = BrokenBottels[BootlePattern[pos]];
+		BottlePlane[pos].renderer.material.mainTexture = BrokenBottels[BottlePattern[pos]];
 
-		BrokeAnimation.renderer.material = BrokenBottelsAnimation[BootlePattern[pos]];
+		BrokeAnimation.renderer.material = BrokenBottelsAnimation[BottlePattern[pos]];
 
 		HitCount += 1;
 
@@ -283,11 +283,11 @@ public class GameController : MonoBehaviour
 		if (isBonus) {
 			yield return new WaitForSeconds(.5f);
 
-			BootlePattern[pos] = Random.Range(0, Bottels.Length);
+			BottlePattern[pos] = Random.Range(0, Bottels.Length);
 
 			BootleHits[pos] = false;
 
-			BottlePlane[pos].renderer.material.mainTexture = Bottels[BootlePattern[pos]];
+			BottlePlane[pos].renderer.material.mainTexture = Bottels[BottlePattern[pos]];
 			BottlePlane[pos].GetComponent<BottleColider>().isBroken = false;
 		}
 	}
@@ -357,11 +357,11 @@ public class GameController : MonoBehaviour
 	public IEnumerator AllNewBottle()
 	{
 		for (int i = 0; i < maxBottle; i++) {
-			BootlePattern[i] = Random.Range(0, Bottels.Length);
+			BottlePattern[i] = Random.Range(0, Bottels.Length);
 			BootleHits[i] = false;
 
 			yield return new WaitForSeconds(0.1f);
-			BottlePlane[i].renderer.material.mainTexture = Bottels[BootlePattern[i]];
+			BottlePlane[i].renderer.material.mainTexture = Bottels[BottlePattern[i]];
 			BottlePlane[i].GetComponent<BottleColider>().isBroken = false;
 		}
 	}
@@ -372,7 +372,7 @@ public class GameController : MonoBehaviour
 
 			touched = false;
 			Vector3 start;
-			Vector3 _end;
+			Vector3 end;
 
 			Vector3 directionOfTouch;
 
@@ -380,9 +380,9 @@ public class GameController : MonoBehaviour
 			touchEnd.z = Camera.main.nearClipPlane - 0.01f;
 
 			start = Camera.main.ScreenToWorldPoint(touchStart);
-			_end = Camera.main.ScreenToWorldPoint(touchEnd);
+			end = Camera.main.ScreenToWorldPoint(touchEnd);
 
-			directionOfTouch = _end - start;
+			directionOfTouch = end - start;
 			directionOfTouch.y = 0;
 			directionOfTouch.z = 0.2f;
 

@@ -47,7 +47,7 @@ public class Startup : MonoBehaviour
 	public void Start()
 	{
 		Time.timeScale = 1;
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		guiDepth = 1;
 
 		thighScore = PlayerPrefs.GetInt("HighScore", 0);
