@@ -25,7 +25,7 @@ public class Startup : MonoBehaviour
 
 	private int levelEndScore;
 
-	private int thighScore;
+	private int highScore;
 
 	private int incFactor = 15;
 	public float x = 10;
@@ -50,7 +50,7 @@ public class Startup : MonoBehaviour
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		guiDepth = 1;
 
-		thighScore = PlayerPrefs.GetInt("HighScore", 0);
+		highScore = PlayerPrefs.GetInt("HighScore", 0);
 		level = PlayerPrefs.GetInt("Level", 1);
 		levelEndScore = PlayerPrefs.GetInt("LevelEndScore", 0);
 
@@ -61,7 +61,7 @@ public class Startup : MonoBehaviour
 	{
 		if (Input.GetKeyUp(KeyCode.Escape)) {
 			print("Quit");
-			exitGameF();
+			toggleExitGame();
 
 			GameObject.Find("AudioPlayer").GetComponent<audioPlayer>().playSound("button");
 		}
@@ -145,10 +145,10 @@ public class Startup : MonoBehaviour
 		}
 
 		if (exitGame)
-			windowRect = GUI.Window(0, windowRect, dataWindow, "Quit Game.?");
+			windowRect = GUI.Window(0, windowRect, quitWindow, "Quit Game.?");
 	}
 
-	public void exitGameF()
+	public void toggleExitGame()
 	{
 		if (!exitGame)
 			exitGame = true;
@@ -156,10 +156,10 @@ public class Startup : MonoBehaviour
 			exitGame = false;
 	}
 
-	public void dataWindow(int windowID)
+	public void quitWindow(int windowID)
 	{
 		if (GUI.Button(new Rect(windowRect.width - 45, 5, 40, 40), "", exitStyle)) {
-			exitGameF();
+			toggleExitGame();
 			GameObject.Find("AudioPlayer").GetComponent<audioPlayer>().playSound("button");
 		}
 
@@ -179,7 +179,7 @@ public class Startup : MonoBehaviour
 
 			PlayerPrefs.SetInt("Level", level);
 			PlayerPrefs.SetInt("LevelEndScore", levelEndScore);
-			PlayerPrefs.SetInt("HighScore", thighScore);
+			PlayerPrefs.SetInt("HighScore", highScore);
 			PlayerPrefs.SetInt("Target", target);
 			PlayerPrefs.SetString("isMute", mute);
 			PlayerPrefs.SetFloat("volume", vol);

@@ -10,7 +10,7 @@ public class BombHit : MonoBehaviour {
 	public GUIStyle retryStyle;
 	public GUIStyle quitStyle;
 	public GUIStyle newgameStyle;
-	int thighScore;
+	int highScore;
 	int buttonHeight;
 	int buttonWidth;
 	int target;
@@ -22,7 +22,7 @@ public class BombHit : MonoBehaviour {
 	void Start () {
 		lastLevelScore = PlayerPrefs.GetInt ("LevelEndScore", 0);
 		score = PlayerPrefs.GetInt ("Score", 0);
-		thighScore = PlayerPrefs.GetInt ("HighScore", 0);
+		highScore = PlayerPrefs.GetInt ("HighScore", 0);
 		target = PlayerPrefs.GetInt ("Target", 0);
 		buttonHeight = Screen.height / 12;
 		buttonWidth = (int)(buttonHeight * 3.54f);
@@ -49,17 +49,16 @@ public class BombHit : MonoBehaviour {
 		}
 		if (GUI.Button (new Rect (0, buttonHeight + 115, buttonWidth, buttonHeight), "", newgameStyle)) {
 			PlayerPrefs.DeleteAll ();
-			PlayerPrefs.SetInt ("HighScore", thighScore);
+			PlayerPrefs.SetInt ("HighScore", highScore);
 			Application.LoadLevel ("Startup");
 		}
 		if (GUI.Button (new Rect (0, (2 * buttonHeight) + 130, buttonWidth, buttonHeight), "", quitStyle)) {
-			int wall = PlayerPrefs.GetInt ("Level", 1);
+			int savedLevel = PlayerPrefs.GetInt ("Level", 1);
 			int endscore = PlayerPrefs.GetInt ("LevelEndScore", 0);
-			int timeLimit = PlayerPrefs.GetInt ("TimeLimit",0);
 			PlayerPrefs.DeleteAll ();
-			PlayerPrefs.SetInt ("Level", wall);
+			PlayerPrefs.SetInt ("Level", savedLevel);
 			PlayerPrefs.SetInt ("LevelEndScore", endscore);
-			PlayerPrefs.SetInt ("HighScore", thighScore);
+			PlayerPrefs.SetInt ("HighScore", highScore);
 			PlayerPrefs.SetInt ("Target", target);		
 			Application.Quit ();
 		}

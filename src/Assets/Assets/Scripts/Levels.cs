@@ -10,7 +10,7 @@ public class Levels : MonoBehaviour {
 	public int shieldLevel;
 	public int bombLevel;
 	public int bonusLevelInterval;
-	int thighScore;
+	int highScore;
 	int buttonHeight;
 	int buttonWidth;
 	int target;
@@ -55,7 +55,7 @@ public class Levels : MonoBehaviour {
 			PlayerPrefs.SetInt ("isBomb",1);
 		if (level % bonusLevelInterval == 0)
 			PlayerPrefs.SetInt ("isBonus",1);
-		thighScore = PlayerPrefs.GetInt ("HighScore", 0);
+		highScore = PlayerPrefs.GetInt ("HighScore", 0);
 		buttonHeight = Screen.height / 12;
 		buttonWidth = (int)(buttonHeight * 3.54f);
 		GameObject.Find ("Admob").SendMessage ("ShowInterstitial");
@@ -84,16 +84,16 @@ public class Levels : MonoBehaviour {
 				PlayerPrefs.SetString ("isMute", isMute);
 				PlayerPrefs.SetFloat ("volume", savedVolume);
 				Application.LoadLevel ("Startup");
-				PlayerPrefs.SetInt ("HighScore", thighScore);
+				PlayerPrefs.SetInt ("HighScore", highScore);
 			}
 			if (GUI.Button (new Rect (buttonWidth / 2, 2 * buttonHeight + 210, buttonWidth, buttonHeight), "", quitStyle)) {
-				int wall = PlayerPrefs.GetInt ("Level", 1);
+				int savedLevel = PlayerPrefs.GetInt ("Level", 1);
 				float volume = PlayerPrefs.GetFloat ("volume");
 				string isMute = PlayerPrefs.GetString ("isMute");
 				PlayerPrefs.DeleteAll ();
-				PlayerPrefs.SetInt ("Level", wall);
+				PlayerPrefs.SetInt ("Level", savedLevel);
 				PlayerPrefs.SetInt ("LevelEndScore", score);
-				PlayerPrefs.SetInt ("HighScore", thighScore);
+				PlayerPrefs.SetInt ("HighScore", highScore);
 				PlayerPrefs.SetInt ("Target",target);
 				PlayerPrefs.SetString ("isMute", isMute);
 				PlayerPrefs.SetFloat ("volume", volume);
@@ -112,20 +112,20 @@ public class Levels : MonoBehaviour {
 				PlayerPrefs.DeleteAll ();
 				PlayerPrefs.SetString ("isMute", isMute);
 				PlayerPrefs.SetFloat ("volume", savedVolume);
-				PlayerPrefs.SetInt ("HighScore", thighScore);			
+				PlayerPrefs.SetInt ("HighScore", highScore);			
 				Application.LoadLevel ("Startup");
 			}
 			if (GUI.Button (new Rect (buttonWidth / 2, 2 * buttonHeight + 120, buttonWidth, buttonHeight), "", quitStyle)) {
-				int wall = PlayerPrefs.GetInt ("Level", 1);
+				int savedLevel = PlayerPrefs.GetInt ("Level", 1);
 				int endscore = PlayerPrefs.GetInt ("LevelEndScore", 0);
 				float volume = PlayerPrefs.GetFloat ("volume");
 				string isMute = PlayerPrefs.GetString ("isMute");
 				PlayerPrefs.DeleteAll ();
 				PlayerPrefs.SetString ("isMute", isMute);
 				PlayerPrefs.SetFloat ("volume", volume);
-				PlayerPrefs.SetInt ("Level", wall);
+				PlayerPrefs.SetInt ("Level", savedLevel);
 				PlayerPrefs.SetInt ("LevelEndScore", endscore);
-				PlayerPrefs.SetInt ("HighScore", thighScore);
+				PlayerPrefs.SetInt ("HighScore", highScore);
 				PlayerPrefs.SetInt ("Target",target);
 				Application.LoadLevel (0);
 			}			
