@@ -1,6 +1,5 @@
 using UnityEngine;
 
-[System.Serializable]
 public class audioPlayer : MonoBehaviour {
 
 	public Texture muteTexture;
@@ -66,15 +65,14 @@ public class audioPlayer : MonoBehaviour {
 	
 	public virtual void playSound (string sound) {
 		if (isMute == false) {
-			AudioSource aSource = (AudioSource)v.GetComponent (typeof(AudioSource));
-			string soundName = sound;
-			if (soundName == "swipe") {
-				aSource.audio.clip = swipeSound;
-				aSource.audio.Play ();
+			AudioSource aSource = v.GetComponent<AudioSource> ();
+			if (sound == "swipe") {
+				aSource.clip = swipeSound;
+				aSource.Play ();
 			}
-			else if (soundName == "button") {
-				aSource.audio.clip = buttonSound;
-				aSource.audio.Play ();
+			else if (sound == "button") {
+				aSource.clip = buttonSound;
+				aSource.Play ();
 			}
 		}
 	}

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-[System.Serializable]
 public class cloud : MonoBehaviour {
 
 	public float speed;

@@ -15,14 +15,12 @@ public class Popup : MonoBehaviour
 		if (Time.time - BirthTime > life) {
 			Destroy(gameObject);
 		}
-		float y = transform.position.y + 0.02f;
 		Vector3 position = transform.position;
-		position.y = y;
+		position.y += 0.02f;
 		transform.position = position;
 
-		float a = renderer.material.color.a - 0.02f;
 		Color aColor = renderer.material.color;
-		aColor.a = a;
+		aColor.a -= 0.02f;
 		renderer.material.color = aColor;
 	}
 }

@@ -22,7 +22,7 @@ public class BottleColider : MonoBehaviour {
 				&& other.transform.position.x <= transform.position.x + 0.5f) {
 				isBroken = true;
 				audio.PlayOneShot (BreakSound);
-				((Player)other.GetComponent (typeof(Player))).isHit = true;
+				other.GetComponent<Player> ().isHit = true;
 				Camera.mainCamera.SendMessage ("GotHit", myPosition);
 				int increment = PlayerPrefs.GetInt ("IncrementScore", 1);
 				scorePop.text = increment.ToString ();
